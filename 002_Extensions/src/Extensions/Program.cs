@@ -1,0 +1,9 @@
+namespace Extensions
+{
+   class Program
+   {
+      static void Main(string[] args)
+      {
+      }
+   }
+}
