@@ -52,11 +52,14 @@ public class PluginTests : IDisposable
     [Fact]
     public void laterPassedKeepsWarningAndFailedWins()
     {
+        int changes = 0;
+        plugin.StateChanged += delegate { changes++; };
         hand(state.Warning, "warnung");
         hand(state.Passed, "ok");
         Assert.Equal(state.Warning, plugin.state);
         hand(state.Failed, "fehler");
         Assert.Equal(state.Failed, plugin.state);
+        Assert.Equal(2, changes);
     }
 
     [Fact]

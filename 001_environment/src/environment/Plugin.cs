@@ -88,6 +88,11 @@ namespace CatChecker.PluginEnvironment
             {
                 m_state = StateViewer.state.Failed;
             } 
+
+            if (!oldState.Equals(m_state) && StateChanged != null)
+            {
+                StateChanged();
+            }
         }
         #endregion
 
