@@ -167,7 +167,7 @@ namespace CatChecker.PluginEnvironment
         public void registerTestStateListener()
         {
             wmiEnvironmentTestListener = new TestResultListener();
-            wmiEnvironmentTestListener.testResultAvailable += new TestResultListener.testResultAvailableEventHandler(setWmiServicesTestdata);
+            wmiEnvironmentTestListener.testResultAvailable += new TestResultListener.testResultAvailableEventHandler(setWmiEnvironmentTestdata);
             wmiEnvironmentTestListener.testConfiguration = ((mainDialog)m_frm).getTestConfigurationByIdForPlugin(11);
 
             if (wmiEnvironmentTestListener.testConfiguration != null)
@@ -181,7 +181,7 @@ namespace CatChecker.PluginEnvironment
         /// </summary>
         /// <param name="testConf"></param>
         /// <param name="testResult"></param>
-        public void setWmiServicesTestdata(TestTierConfigurationEntry testConf, CatChecker.TestLibrary.TestResult testResult)
+        public void setWmiEnvironmentTestdata(TestTierConfigurationEntry testConf, CatChecker.TestLibrary.TestResult testResult)
         {
             Hashtable resultDataTable = (Hashtable)testResult.resultData;
             ui ui = (ui)control;
@@ -190,7 +190,7 @@ namespace CatChecker.PluginEnvironment
             {
                 this.updatePluginState(testResult.state);
 
-                EnvironmentDataTable environmentDataTable = (EnvironmentDataTable)((Hashtable)testResult.resultData)["environmentData"];
+                EnvironmentDataTable environmentDataTable = (EnvironmentDataTable)resultDataTable["environmentData"];
 
                 // set textbox
                 ui.Invoke(new ui.UpdateTextHandler(ui.UpdateControl), new object[] { ui.getTxtEnvironmentStatus(), testResult.message });

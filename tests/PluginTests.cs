@@ -31,7 +31,7 @@ public class PluginTests : IDisposable
     private void hand(state resultState, string message)
     {
         Hashtable data = new Hashtable { { "environmentData", new EnvironmentDataTable() } };
-        plugin.setWmiServicesTestdata(null, new TestResult { state = resultState, message = message, resultData = data });
+        plugin.setWmiEnvironmentTestdata(null, new TestResult { state = resultState, message = message, resultData = data });
     }
 
     private bool gridHolds(string name)
