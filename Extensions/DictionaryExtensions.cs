@@ -4,12 +4,12 @@ namespace Extensions
 {
    public static class DictionaryExtensions
    {
-      public static string toString<TKey, TValue>(this Dictionary<TKey,TValue> set)
+      public static string toString<TKey, TValue>(this Dictionary<TKey,TValue> dictionary)
       {
          string str = "Dictionary<"+typeof(TKey).Name+", "+typeof(TValue).Name+">\n{\n";
-         foreach (KeyValuePair<TKey, TValue> word in set)
+         foreach (KeyValuePair<TKey, TValue> entry in dictionary)
          {
-            str = str+" '"+word.Key.ToString()+"'  \t=> '"+word.Value.ToString()+"'\n";
+            str = str+" '"+entry.Key.ToString()+"'  \t=> '"+entry.Value.ToString()+"'\n";
          }
          return str+"}\n";
       }
